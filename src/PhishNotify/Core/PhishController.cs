@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AngleSharp;
 using AngleSharp.Dom;
-using AngleSharp.Extensions;
 using AngleSharp.Io;
 using Microsoft.Office.Interop.Outlook;
 using MimeKit;

@@ -9,7 +9,6 @@ namespace Microsoft.Office.Interop.Outlook
 
     [ComImport]
     [Guid("0006303D-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     public interface UserProperties : IEnumerable
     {
         /// <summary>

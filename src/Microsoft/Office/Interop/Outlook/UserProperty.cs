@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Outlook
     [ComImport]
     [DefaultMember("Value")]
     [Guid("00063042-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     public interface UserProperty
     {
         [DispId(0)]

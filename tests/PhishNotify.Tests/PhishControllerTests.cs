@@ -1,0 +1,18 @@
+using PhishNotify.Core;
+using Xunit;
+
+namespace PhishNotify.Tests
+{
+    public class PhishControllerTests
+    {
+        [Theory]
+        [InlineData("<p>Hi</p><img id=\"siq-image\" data-id=\"sim-42\" src=\"x.png\">", "sim-42")]
+        [InlineData("<p>Hi</p><img src=\"x.png\" data-id=\"sim-42\">", null)]
+        [InlineData("<img id=\"siq-image\" src=\"x.png\">", null)]
+        public void IsPhishTestReadsTheDataIdOfTheSimulationImage(string html, string expected)
+        {
+            var controller = new PhishController("16.0", "me@corp.example");
+            Assert.Equal(expected, controller._isPhishTest(new EmailMessage { HtmlContent = html }));
+        }
+    }
+}
