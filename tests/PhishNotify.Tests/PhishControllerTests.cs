@@ -3,7 +3,7 @@ using Xunit;
 
 namespace PhishNotify.Tests
 {
-    public class PhishControllerTests
+    public class PhishControllerTests : ServiceTests
     {
         [Theory]
         [InlineData("<p>Hi</p><img id=\"siq-image\" data-id=\"sim-42\" src=\"x.png\">", "sim-42")]

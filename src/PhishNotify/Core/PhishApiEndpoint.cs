@@ -175,7 +175,7 @@ namespace PhishNotify.Core {
         }
 
 
-        private static readonly string _apiEndpointUrl = "https://reporting.example/";
+        private static readonly string _apiEndpointUrl = Environment.GetEnvironmentVariable("PHISHNOTIFY_API_URL") ?? "https://reporting.example/";
 
     }
 }
