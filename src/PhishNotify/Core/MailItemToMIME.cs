@@ -10,10 +10,10 @@ namespace PhishNotify.Core
 	public static class MailItemToMIME
 	{
         /// <summary>
-        /// These three are set from the mail item itself, so copying them from the headers would
-        /// write them twice.
+        /// These are set from the mail item itself or by the new body, so copying them from the
+        /// headers would write them twice.
         /// </summary>
-        static List<String> _excludeHeaders = new List<String> { "From", "Subject", "Date" };
+        static List<String> _excludeHeaders = new List<String> { "From", "Subject", "Date", "Content-Type", "Content-Transfer-Encoding" };
 
         public static Func<bool, byte[]> Convert(MailItem mail, Application app)
         {
