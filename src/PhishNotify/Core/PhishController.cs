@@ -113,6 +113,17 @@ namespace PhishNotify.Core
 	        {
 		        return;
 	        }
+			// Only a message that this add-in has reported loses its links.
+			if (!_lastSettings.RemoveLinks || !(item is MailItem m) || !true.Equals(m.UserProperties[SIQPhishReportedTag]?.Value))
+			{
+				return;
+			}
+			var context = BrowsingContext.New(Configuration.Default);
+			var task = context.OpenAsync(r => { r.Content(m.HTMLBody); });
+			task.Wait();
+			task.Result.Links.ToList().ForEach(link => link.RemoveAttribute("href"));
+			m.HTMLBody = task.Result.DocumentElement.OuterHtml;
+			m.Save();
 		}
 
 		#region HELPERS
