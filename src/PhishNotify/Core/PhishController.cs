@@ -118,11 +118,9 @@ namespace PhishNotify.Core
 			{
 				return;
 			}
-			var context = BrowsingContext.New(Configuration.Default);
-			var task = context.OpenAsync(r => { r.Content(m.HTMLBody); });
-			task.Wait();
-			task.Result.Links.ToList().ForEach(link => link.RemoveAttribute("href"));
-			m.HTMLBody = task.Result.DocumentElement.OuterHtml;
+			var document = _parseHtml(m.HTMLBody);
+			document.Links.ToList().ForEach(link => link.RemoveAttribute("href"));
+			m.HTMLBody = document.DocumentElement.OuterHtml;
 			m.Save();
 		}
 
@@ -145,11 +143,18 @@ namespace PhishNotify.Core
         /// </summary>
         public string _isPhishTest(EmailMessage mail)
 		{
-			var context = BrowsingContext.New(Configuration.Default);
-			var task = context.OpenAsync(r => { r.Content(mail.HtmlContent); });
-			task.Wait();
-			var img = task.Result.QuerySelector("img[id='siq-image']");
+			var img = _parseHtml(mail.HtmlContent).QuerySelector("img[id='siq-image']");
 			return img == null || !img.HasAttribute("data-id") ? null : img.GetAttribute("data-id");
+        }
+        /// <summary>
+        /// Parses an HTML body with AngleSharp, blocking until done.
+        /// </summary>
+        private static IDocument _parseHtml(string html)
+        {
+			var context = BrowsingContext.New(Configuration.Default);
+			var task = context.OpenAsync(r => { r.Content(html); });
+			task.Wait();
+			return task.Result;
         }
         /// <summary>
         /// Returns true for any non-Ok result, usually after an error box. Ok returns false
