@@ -1,3 +1,6 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.Outlook;
 using PhishNotify.Core;
@@ -22,6 +25,27 @@ namespace PhishNotify.Tests
                 Assert.True(licensed.Task.Wait(20000));
                 Assert.False(licensed.Task.Result);
                 Assert.Equal(boxes, shown.Count);
+            }
+        }
+
+        /// <summary>
+        /// A service that takes the connection and never answers: HttpClient gives up after its
+        /// 100 seconds.
+        /// </summary>
+        [Fact]
+        public async Task SettingsRequestThatTimesOutIsANetworkError()
+        {
+            Service.Stop();
+            var silent = new TcpListener(IPAddress.Loopback, new Uri(Environment.GetEnvironmentVariable("PHISHNOTIFY_API_URL")).Port);
+            silent.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            silent.Start();
+            try
+            {
+                Assert.Equal(OperationResult.NetworkError, await PhishApiEndpoint.GetSettings(new PhishSettings("16.0", "me@corp.example")));
+            }
+            finally
+            {
+                silent.Stop();
             }
         }
 

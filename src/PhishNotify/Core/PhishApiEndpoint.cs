@@ -104,12 +104,12 @@ namespace PhishNotify.Core {
                 // Reads the encoded body once before sending; the result is discarded.
                 await content.ReadAsStringAsync();
                 try {
-                    // Only HttpRequestException becomes -1 here, while the file upload variant
-                    // catches every exception.
+                    // A failed request and a timed-out one (TaskCanceledException) become -1 here,
+                    // while the file upload variant catches every exception.
                     return await _parseResponse(await client.PostAsync(
                         new Uri(_apiEndpointUrl + command),
                         content));
-                } catch (HttpRequestException e) {
+                } catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException) {
                     return Tuple.Create(-1, e.Message);
                 }
             }
