@@ -69,12 +69,18 @@ namespace PhishNotify.Core
                             System.IO.Directory.CreateDirectory(tempDir);
                         }
                         string attFile = AttachmentPath(tempDir, att.FileName);
-                        att.SaveAsFile(attFile);
+                        try
+                        {
+                            att.SaveAsFile(attFile);
 
-                        // The content is read in while adding, so the file can be deleted straight
-                        // after.
-                        bodyBuilder.Attachments.Add(attFile);
-                        File.Delete(attFile);
+                            // The content is read in while adding, so the file can be deleted
+                            // straight after, and is deleted too when saving or adding throws.
+                            bodyBuilder.Attachments.Add(attFile);
+                        }
+                        finally
+                        {
+                            File.Delete(attFile);
+                        }
                     });
                     // Directory.Delete without recursion throws if anything is still left in the
                     // folder.
