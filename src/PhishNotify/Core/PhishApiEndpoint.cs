@@ -63,7 +63,7 @@ namespace PhishNotify.Core {
                 { "from_email", msg.FromEmail },
                 { "from_name", msg.FromName },
                 { "subject", msg.Subject },
-                { "attachments", msg.AttachmentNames.Any() ? ("[\"" + string.Join("\", \"", msg.AttachmentNames) + "\"]") : null },
+                { "attachments", msg.AttachmentNames.Any() ? JsonConvert.SerializeObject(msg.AttachmentNames) : null },
             }.Where(pair => pair.Value != null).ToDictionary(pair => pair.Key, pair => pair.Value);
 
             // send POST request to the server
