@@ -67,16 +67,19 @@ namespace PhishNotify.Tests
         }
 
         /// <summary>
-        /// Closes every message box that opens until disposed, and counts them.
+        /// Closes every message box that opens until disposed, and counts them; each is counted on
+        /// its own thread as it closes, before the code that showed it goes on.
         /// </summary>
         protected sealed class Boxes : IDisposable
         {
-            private readonly HashSet<Form> _closed = new HashSet<Form>();
+            private readonly HashSet<Form> _closing = new HashSet<Form>();
+            private readonly Thread _closer;
             private volatile bool _done;
+            private int _count;
 
             public Boxes()
             {
-                new Thread(() =>
+                _closer = new Thread(() =>
                 {
                     while (!_done)
                     {
@@ -84,25 +87,34 @@ namespace PhishNotify.Tests
                         {
                             try
                             {
-                                if (!_closed.Contains(form))
-                                    form.BeginInvoke(new Action(form.Close));
-                                lock (_closed) _closed.Add(form);
+                                if (!_closing.Contains(form))
+                                    form.BeginInvoke(new Action(() =>
+                                    {
+                                        form.Close();
+                                        Interlocked.Increment(ref _count);
+                                    }));
+                                _closing.Add(form);
                             }
                             catch (InvalidOperationException) { }
                         }
                         Thread.Sleep(50);
                     }
-                }) { IsBackground = true }.Start();
+                }) { IsBackground = true };
+                _closer.Start();
             }
 
             public int Count
             {
-                get { lock (_closed) return _closed.Count; }
+                get { return Volatile.Read(ref _count); }
             }
 
+            /// <summary>
+            /// Waits for the closer to stop, so that it takes no box of the next test.
+            /// </summary>
             public void Dispose()
             {
                 _done = true;
+                _closer.Join();
             }
         }
     }
