@@ -53,7 +53,7 @@ namespace PhishNotify.Tests
         public async Task ReportTestPhishSendsTheSimulationId()
         {
             var html = "<p>Quarterly bonus</p><img id=\"siq-image\" data-id=\"sim-7\" src=\"t.png\">";
-            var phishId = new PhishController("16.0", "me@corp.example")._isPhishTest(new EmailMessage { HtmlContent = html });
+            var phishId = new PhishController("16.0", "me@corp.example")._phishTestId(new EmailMessage { HtmlContent = html });
 
             Assert.Equal(OperationResult.Ok, await PhishApiEndpoint.ReportTestPhish("", phishId));
             Assert.Equal("sim-7", Assert.Single(Kept("simulation"))["phish_id"]);

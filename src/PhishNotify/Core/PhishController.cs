@@ -67,17 +67,17 @@ namespace PhishNotify.Core
 
 			items.ToList().ForEach(m =>
 			{
-				var mailItem = MailConversionTools._mailItemToEmailMessage(m, app);
+				var emailMessage = MailConversionTools._mailItemToEmailMessage(m, app);
 				// A non-null id marks a simulated test. It goes to the test endpoint with the
 				// licence key instead of uploading the message.
-				var phishTest = _isPhishTest(mailItem);
+				var phishId = _phishTestId(emailMessage);
                 if (!isMultiSubmit)
 				{
-	                _showInfo(string.IsNullOrWhiteSpace(phishTest) ? settings.ReportEmailMessage : settings.PhishDetectMessage);
+	                _showInfo(string.IsNullOrWhiteSpace(phishId) ? settings.ReportEmailMessage : settings.PhishDetectMessage);
 				}
-                var result = string.IsNullOrWhiteSpace(phishTest)
-	                ? PhishApiEndpoint.ReportPhish(mailItem, settings).Result
-	                : PhishApiEndpoint.ReportTestPhish(settings.Key, phishTest).Result;
+                var result = string.IsNullOrWhiteSpace(phishId)
+	                ? PhishApiEndpoint.ReportPhish(emailMessage, settings).Result
+	                : PhishApiEndpoint.ReportTestPhish(settings.Key, phishId).Result;
 
 				if(result == OperationResult.Ok)
 				{
@@ -141,7 +141,7 @@ namespace PhishNotify.Core
         /// Returns the data-id of the first img whose id is siq-image in the HTML body. It returns
         /// null when there is no such img or it has no data-id. Parsing blocks until done.
         /// </summary>
-        public string _isPhishTest(EmailMessage mail)
+        public string _phishTestId(EmailMessage mail)
 		{
 			var img = _parseHtml(mail.HtmlContent).QuerySelector("img[id='siq-image']");
 			return img == null || !img.HasAttribute("data-id") ? null : img.GetAttribute("data-id");
