@@ -21,8 +21,7 @@ namespace PhishNotify.Core
             if (m.SenderEmailType.ToLower() == "ex")               // Exchange
             {
                 AddressEntry senderAddyEntry = app.GetNamespace("MAPI").CreateRecipient(m.SenderEmailAddress).AddressEntry;
-                var exUser = senderAddyEntry.GetExchangeUser();
-                return exUser?.PrimarySmtpAddress;
+                return senderAddyEntry.GetExchangeUser()?.PrimarySmtpAddress;
 
             }
             return m.SenderEmailAddress.Replace("'", "");           

@@ -65,7 +65,7 @@ namespace PhishNotify.Core
 				_showInfo(settings.MultiSubmitMessage);
             }
 
-			items.ToList().ForEach(m =>
+			items.ForEach(m =>
 			{
 				var emailMessage = MailConversionTools._mailItemToEmailMessage(m, app);
 				// A non-null id marks a simulated test. It goes to the test endpoint with the
@@ -152,9 +152,7 @@ namespace PhishNotify.Core
         private static IDocument _parseHtml(string html)
         {
 			var context = BrowsingContext.New(Configuration.Default);
-			var task = context.OpenAsync(r => { r.Content(html); });
-			task.Wait();
-			return task.Result;
+			return context.OpenAsync(r => { r.Content(html); }).Result;
         }
         /// <summary>
         /// Returns true for any non-Ok result, usually after an error box. Ok returns false
