@@ -47,7 +47,7 @@ namespace PhishNotify.Core
                                             hline =>
                                             {
                                                 headers[hline.Key].ToList().ForEach(
-                                                        hname => message.Headers.Add(hline.Key, hname));
+                                                        hvalue => message.Headers.Add(hline.Key, hvalue));
                                             });
 
                 var bodyBuilder = new BodyBuilder
