@@ -64,9 +64,9 @@ namespace PhishNotify.Core
                     // grab attachments
                     mail.Attachments.OfType<Attachment>().ToList().ForEach(att =>
                     {
-                        if (!System.IO.Directory.Exists(tempDir))
+                        if (!Directory.Exists(tempDir))
                         {
-                            System.IO.Directory.CreateDirectory(tempDir);
+                            Directory.CreateDirectory(tempDir);
                         }
                         string attFile = AttachmentPath(tempDir, att.FileName);
                         try

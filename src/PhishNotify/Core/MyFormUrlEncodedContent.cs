@@ -40,7 +40,7 @@ namespace PhishNotify.Core
 
             // Encoding.Default is the system ANSI code page, but after URL encoding the text is
             // plain ASCII, so the bytes come out the same.
-            return System.Text.Encoding.Default.GetBytes(stringBuilder.ToString());
+            return Encoding.Default.GetBytes(stringBuilder.ToString());
         }
 
         private static String Encode(String data)
