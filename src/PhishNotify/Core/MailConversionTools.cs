@@ -21,7 +21,7 @@ namespace PhishNotify.Core
                 HtmlContent = mailItem.HTMLBody,
                 Headers = mailItem.HeaderLookup().ToDictionary(
                     pair => pair.Key,
-                    pair => mailItem.HeaderLookup()[pair.Key].AsEnumerable()
+                    pair => pair.AsEnumerable()
                 )
             };
         }
